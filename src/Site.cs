@@ -94,11 +94,8 @@ namespace Lannovia.Gartetec.Site.Business {
 
             siteSpot = new SiteSpot(moduleSettings.GartetecConnectionString);
 
-            // This local hides the siteId field, so the looked-up id is only returned and the
-            // instance keeps its current id.
-            int siteId = siteSpot.GetSiteIdByName(siteName);
-
-            return siteId;
+            // The looked-up id is only returned; the instance keeps its current id.
+            return siteSpot.GetSiteIdByName(siteName);
         }
 
         public DataRow RetrieveBySiteId()
@@ -109,9 +106,7 @@ namespace Lannovia.Gartetec.Site.Business {
 
             // Unlike LoadFromId, the row is handed back as is and none of the fields are refreshed
             // from it.
-            DataRow retrieveResult = siteSpot.Retrieve(siteId);
-
-            return retrieveResult;
+            return siteSpot.Retrieve(siteId);
         }
 
         public DataTable RetrieveBySiteState()
@@ -122,9 +117,7 @@ namespace Lannovia.Gartetec.Site.Business {
 
             // Filters on the siteState field only; siteCity and the other fields play no part in
             // this query.
-            DataTable retrieveResult = siteSpot.RetrieveByState(siteState);
-
-            return retrieveResult;
+            return siteSpot.RetrieveByState(siteState);
         }
 
         public DataTable RetrieveBySiteCity()
@@ -133,9 +126,7 @@ namespace Lannovia.Gartetec.Site.Business {
 
             siteSpot = new SiteSpot(moduleSettings.GartetecConnectionString);
 
-            DataTable retrieveResult = siteSpot.RetrieveByCity(siteCity);
-
-            return retrieveResult;
+            return siteSpot.RetrieveByCity(siteCity);
         }
         public bool Delete()
         {
