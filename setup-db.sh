@@ -6,7 +6,8 @@ cd "$(dirname "$0")"
 if ! command -v pg_ctlcluster >/dev/null || [ -z "$(pg_lsclusters -h)" ]; then
     apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
-pg_lsclusters -h | grep -q online || pg_ctlcluster $(pg_lsclusters -h | awk 'NR == 1 { print $1, $2 }') start
+# A down cluster owns no socket lock file; a stale one stops the start when its PID is taken again.
+pg_lsclusters -h | grep -q online || { rm -f /var/run/postgresql/.s.PGSQL.*.lock; pg_ctlcluster $(pg_lsclusters -h | awk 'NR == 1 { print $1, $2 }') start; }
 setting() { sed -n "s/.*GartetecConnectionString.*[\";]$1=\([^;\"]*\).*/\1/p" src/ModuleSettings.json; }
 user=$(setting Username) password=$(setting Password) database=$(setting Database)
 runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 -v user="$user" -v password="$password" -v database="$database" <<'SQL'
